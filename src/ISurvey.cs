@@ -21,6 +21,16 @@ namespace W3DControl
     }
 
     /// <summary>
+    /// Ориентации надписей. YOZ stands in the Y–Z plane facing +X (depth labels of the grid);
+    /// ZOX lies flat in the Z–X plane facing up (names of lithology layers).
+    /// </summary>
+    public class Orient
+    {
+        public readonly Orient3D YOZ = new Orient3D { Horizont = new Vector3D(0, 0, -1), Vertical = new Vector3D(0, 1, 0) };
+        public readonly Orient3D ZOX = new Orient3D { Horizont = new Vector3D(0, 0, -1), Vertical = new Vector3D(-1, 0, 0) };
+    }
+
+    /// <summary>
     /// Depth has no setter, so a station's depth stays fixed while Angle and Azimuth can change.
     /// </summary>
     public interface ISurvey

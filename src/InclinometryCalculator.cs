@@ -45,7 +45,9 @@ namespace W3DControl
 			{
 				if (aMissingPoint.Depth == aSurvey.Item(i).Depth)
 				{
-					aMissingPoint = aSurvey.Item(i);
+					aMissingPoint.Angle = aSurvey.Item(i).Angle;
+					aMissingPoint.Azimuth = aSurvey.Item(i).Azimuth;
+					Trp = (TracePoint)FinalTrace[ i ];
 					return;
 				}
 				// Skips intervals that end above the target depth. On the last index it falls
@@ -73,7 +75,32 @@ namespace W3DControl
 				return;
 			}
 		}
-		protected virtual void ReverseCalcInclinometry(ITracePoint point1, ITracePoint point2, ISurvey aBasePoint, ISurvey aMissingPoint){}
+		/// <summary>
+		/// Gives aMissingPoint the direction in which the minimum-curvature step from aBasePoint,
+		/// standing at point1, ends at point2. On a circular arc the chord bisects the two end
+		/// directions, so the end direction is t1 mirrored about the chord: t2 = 2 (t1 · c) c - t1.
+		/// A zero-length chord keeps aBasePoint's angles.
+		/// </summary>
+		protected virtual void ReverseCalcInclinometry(ITracePoint point1, ITracePoint point2, ISurvey aBasePoint, ISurvey aMissingPoint)
+		{
+			double cE = point2.East - point1.East, cD = point2.Depth - point1.Depth, cN = point2.North - point1.North;
+			double chord = Math.Sqrt(cE * cE + cD * cD + cN * cN);
+			if (chord == 0)
+			{
+				aMissingPoint.Angle = aBasePoint.Angle;
+				aMissingPoint.Azimuth = aBasePoint.Azimuth;
+				return;
+			}
+			cE /= chord; cD /= chord; cN /= chord;
+			// Unit direction at aBasePoint: east, depth, north.
+			double tE = Math.Sin(aBasePoint.Angle) * Math.Sin(aBasePoint.Azimuth);
+			double tD = Math.Cos(aBasePoint.Angle);
+			double tN = Math.Sin(aBasePoint.Angle) * Math.Cos(aBasePoint.Azimuth);
+			double dot2 = 2 * (tE * cE + tD * cD + tN * cN);
+			aMissingPoint.Angle = Math.Acos(Math.Max(-1, Math.Min(1, dot2 * cD - tD)));
+			double azimuth = Math.Atan2(dot2 * cE - tE, dot2 * cN - tN);
+			aMissingPoint.Azimuth = azimuth < 0 ? azimuth + 2 * Math.PI : azimuth;
+		}
 		/// <summary>
 		/// Integrates the survey into coordinates starting at aStart. The result holds aStart
 		/// followed by one point per station down to aBottom. aTop is not read.

@@ -22,7 +22,7 @@ namespace W3DControl
         public Model3DGroup m3dg = null;
         public GeometryModel3D gm3dLith = null;
         SizeScene _sizes = null;
-        MinMax _sminmax = null;
+        MinMax _sminmax;
         
         public Color brcolor = Brushes.Red.Color;
 

@@ -1,10 +1,12 @@
+using System;
+
 namespace W3DControl
 {
     /// <summary>
     /// Holds one inclinometry station. Depth can be set only through a constructor or Read, while
-    /// Angle and Azimuth can be overwritten by interpolation.
+    /// Angle and Azimuth can be overwritten by interpolation. Stations compare by depth.
     /// </summary>
-    public class Survey : ISurvey
+    public class Survey : ISurvey, IComparable<Survey>
     {
         /// <summary>
         /// Фактическая глубина
@@ -55,5 +57,12 @@ namespace W3DControl
         /// </summary>
         public double Azimuth { get { return azimuth; } set { azimuth = value; } }
         #endregion Свойства
+        /// <summary>
+        /// Сравнение замеров по глубине
+        /// </summary>
+        public int CompareTo(Survey other)
+        {
+            return depth.CompareTo(other.depth);
+        }
     }
 }

@@ -22,7 +22,7 @@ namespace W3DControl
 
 		int ISurveyList.Count { get { return SList.Count; } }
 		/// <summary>
-		/// Min() on Survey objects needs them to be comparable, and an empty list throws.
+		/// Survey compares by depth, so Min() is the shallowest station; an empty list throws.
 		/// </summary>
 		double ISurveyList.Top { get { return SList.Min().Depth; } }
 		/// <summary>

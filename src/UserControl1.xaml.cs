@@ -11,7 +11,7 @@ using HelixToolkit.Wpf;
 using System.IO;
 using System.Windows.Markup;
 using System.Windows.Shapes;
-using DevExpress.Xpf.Core;
+using Util.Bit3d;
 using System.ComponentModel;
 
 namespace W3DControl

@@ -6,7 +6,6 @@ namespace W3DControl
     using System.Collections.Generic;
     using System.Linq;
 
-    using Util.Pipe3d;
     using Util.Bit3d;
 
     /// <summary>
