@@ -31,7 +31,8 @@ namespace WellView
             window.Loaded += (sender, e) =>
             {
                 view.Well = new Well3D { MaxDepth = 2700 };
-                // The widest diameter, 0.3 m, spans a ninth of the depth: 1000 scene units per metre.
+                // The widest diameter, 0.3 m, spans a ninth of the depth: 1000 scene units per metre,
+                // the scale of Pipe3D.IDFactor that the bit is drawn with.
                 view.SetIDFactor(0.3, 2700);
                 view.Well.Add(view.NewPipe(0.22, 0.0125, new LengthTB(0, 1500), new SolidColorBrush(settings.CasingStringColor.GetMediaColor()), 270, true));
                 view.Well.Add(view.NewPipe(0.1, 0.0135, new LengthTB(0, 2600), new SolidColorBrush(settings.DrillStringColor.GetMediaColor()), 360, true));
