@@ -52,26 +52,23 @@ namespace DevExpress.XtraEditors
 
     public class XtraForm : Form
     {
-        readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
-        public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
+        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
     }
 
     public class LabelControl : Label
     {
-        readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
         public LabelControl()
         {
             AutoSize = true;
             Appearance = new AppearanceObject(this);
         }
-        public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
+        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public AppearanceObject Appearance { get; private set; }
     }
 
     public class SimpleButton : Button
     {
-        readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
-        public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
+        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
     }
 
     /// <summary>
@@ -95,7 +92,6 @@ namespace DevExpress.XtraEditors
     public class RepositoryItemButtonEdit : ISupportInitialize
     {
         readonly ButtonEdit owner;
-        readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
 
         public RepositoryItemButtonEdit(ButtonEdit owner)
         {
@@ -105,7 +101,7 @@ namespace DevExpress.XtraEditors
         }
         public AppearanceObject Appearance { get; private set; }
         public EditorButtonCollection Buttons { get; private set; }
-        public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
+        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public TextEditStyles TextEditStyle { get; set; }
         public void BeginInit() { owner.SuspendLayout(); }
         public void EndInit() { owner.ResumeLayout(); }
