@@ -12,6 +12,7 @@ namespace Util.Bit3d
     public class Bit3D
     {
         readonly WElement _element;
+        readonly double _factor;
         readonly ModelVisual3D _mvBit = new ModelVisual3D();
         Material _material = new DiffuseMaterial(Brushes.Gray);
 
@@ -20,9 +21,11 @@ namespace Util.Bit3d
         /// </summary>
         public List<string> l_errors = new List<string>();
 
-        public Bit3D(WElement element, List<PointC3D> points)
+        /// <param name="factor">Множитель диаметров сцены, тот же, что у труб в NewPipe</param>
+        public Bit3D(WElement element, List<PointC3D> points, double factor)
         {
             _element = element;
+            _factor = factor;
             Move(points);
         }
 
@@ -41,12 +44,12 @@ namespace Util.Bit3d
 
         /// <summary>
         /// Rebuilds the tube on the new points with the same material. Its outer radius is
-        /// ID × IDFactor / 2; as in NewPipe for a zero diameter, a tenth of that radius is kept as
+        /// ID × the factor / 2; as in NewPipe for a zero diameter, a tenth of that radius is kept as
         /// the inner diameter, which Pipe3D needs to be non-zero.
         /// </summary>
         public void Move(List<PointC3D> points)
         {
-            double radius = _element.ID * Pipe3D.IDFactor / 2;
+            double radius = _element.ID * _factor / 2;
             Pipe3D pipe = new Pipe3D(null, radius * .1, radius * .95, new LengthTB(_element.Top, _element.Bottom), 360, points, 0, new Point3D(0, 0, 0));
             GeometryModel3D gm = (GeometryModel3D)pipe._mv3D.Content;
             gm.Material = _material;

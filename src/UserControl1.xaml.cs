@@ -1001,7 +1001,7 @@ namespace W3DControl
 
             if (Well.listB3D.Count == 0)
             {
-                Bit3D b = new Bit3D(element, le);
+                Bit3D b = new Bit3D(element, le, dIDFactor == 0 ? (1000) : (dIDFactor));
                 Well.listB3D.Add(b);
 
                 if (bmetal)

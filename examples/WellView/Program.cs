@@ -31,9 +31,10 @@ namespace WellView
             window.Loaded += (sender, e) =>
             {
                 view.Well = new Well3D { MaxDepth = 2700 };
-                // The widest diameter, 0.3 m, spans a ninth of the depth: 1000 scene units per metre,
-                // the scale of Pipe3D.IDFactor that the bit is drawn with.
-                view.SetIDFactor(0.3, 2700);
+                // The factor from the widest diameter, the casing's outside, and the true vertical depth
+                // at the bottom of the trajectory.
+                Trace trace = new InclinometryCalculator().CalcInclinometry(view.SLDirection, new TracePoint(0, 0, 0), 0, 2700);
+                view.SetIDFactor(0.22 + 2 * 0.0125, trace[trace.Count - 1].Depth);
                 view.Well.Add(view.NewPipe(0.22, 0.0125, new LengthTB(0, 1500), new SolidColorBrush(settings.CasingStringColor.GetMediaColor()), 270, true));
                 view.Well.Add(view.NewPipe(0.1, 0.0135, new LengthTB(0, 2600), new SolidColorBrush(settings.DrillStringColor.GetMediaColor()), 360, true));
                 view.NewBit3D(new WElement { Top = 2600, Bottom = 2700, ID = 0.2159 }, Colors.DarkGoldenrod, true);

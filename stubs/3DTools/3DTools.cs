@@ -45,7 +45,8 @@ namespace _3DTools
             set
             {
                 color = value;
-                model.Material = model.BackMaterial = new EmissiveMaterial(new SolidColorBrush(color));
+                // Black diffuse first, so the line covers what is behind it; then its own colour.
+                model.Material = model.BackMaterial = new MaterialGroup { Children = { new DiffuseMaterial(Brushes.Black), new EmissiveMaterial(new SolidColorBrush(color)) } };
             }
         }
         public double Thickness { get { return thickness; } set { thickness = value; changed = true; } }

@@ -16,6 +16,11 @@ namespace DevExpress.Xpf.Editors
             new FrameworkPropertyMetadata(Colors.Black, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
                 (d, e) => ((PopupColorEdit)d).Background = new SolidColorBrush((Color)e.NewValue)));
 
+        /// <summary>
+        /// Paints the swatch of the default colour, which no change of Color paints.
+        /// </summary>
+        public PopupColorEdit() { Background = new SolidColorBrush(Color); }
+
         public Color Color
         {
             get { return (Color)GetValue(ColorProperty); }
