@@ -115,21 +115,24 @@ namespace W3DControl
         }
         else
         {
-          // Turning the marker off clears the points and drops the references. The line objects
-          // stay in ViewPort.Children, and the next DrawDepthMarker adds new lines.
+          // Turning the marker off clears the points, takes the lines out of the viewport and the
+          // line list, and drops the references. The next DrawDepthMarker adds new lines.
           if (this.DepthMarkerRed != null)
           {
             this.DepthMarkerRed.Points.Clear();
+            ViewPort.Children.Remove(this.DepthMarkerRed); _ListLines.Remove(this.DepthMarkerRed);
             this.DepthMarkerRed = null;
           }
           if (this.DepthMarkerRedX != null)
           {
             this.DepthMarkerRedX.Points.Clear();
+            ViewPort.Children.Remove(this.DepthMarkerRedX); _ListLines.Remove(this.DepthMarkerRedX);
             this.DepthMarkerRedX = null;
           }
           if (this.DepthMarkerRedZ != null)
           {
             this.DepthMarkerRedZ.Points.Clear();
+            ViewPort.Children.Remove(this.DepthMarkerRedZ); _ListLines.Remove(this.DepthMarkerRedZ);
             this.DepthMarkerRedZ = null;
           }
         }
@@ -154,9 +157,7 @@ namespace W3DControl
     {
       double maxX = this.ViewPort.ActualWidth;
       double maxY = this.ViewPort.ActualHeight;
-      // The test projects the first point of DepthMarkerRedZ, not p3d, so it needs the marker to
-      // have been drawn.
-      Point? screen = Point3DToScreen2D(DepthMarkerRedZ.Points[0], this.ViewPort.Viewport);
+      Point? screen = Point3DToScreen2D(p3d, this.ViewPort.Viewport);
       if (screen.Value.X >= 0 && screen.Value.X <= maxX &&
         screen.Value.Y >= 0 && screen.Value.Y <= maxY)
         return true;
@@ -333,15 +334,14 @@ namespace W3DControl
       if (_sizes.MaxXYZ == 0)
       {
         double scan = 0;
-        if (LayList.Count > 0)
+        if (LayList != null && LayList.Count > 0)
         {
           scan = LayList.Sum(t => t.Height); ;
 
           LitsThickness = scan / 20;
 
-          // A total height under 50 rounds the step to 0. The loops below would then never
-          // advance.
-          scale = scan / 2 / 10; scale = (int)(scale / 5) * 5;
+          // As in CreateGrid, the step is never below 5, so the loops below always advance.
+          scale = scan / 2 / 10; scale = scale > 5 ? (int)(scale / 5) * 5 : 5;
           
           Mv3D = scale * 0.5;
           levelMv3D = (4 * Mv3D) / 2;

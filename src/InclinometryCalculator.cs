@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace W3DControl
 {
@@ -51,10 +52,18 @@ namespace W3DControl
 					return;
 				}
 				// Skips intervals that end above the target depth. On the last index it falls
-				// through, so the target is treated as lying in that final interval.
+				// through, so the target lies below the last station, where the trajectory runs
+				// straight on with that station's angles.
 				if ((aMissingPoint.Depth > aSurvey.Item(i).Depth & i < FinalTrace.Count - 1)
 					&& !(aMissingPoint.Depth < aSurvey.Item(i + 1).Depth))
 					continue;
+				if (i == FinalTrace.Count - 1)
+				{
+					aMissingPoint.Angle = aSurvey.Item(i).Angle;
+					aMissingPoint.Azimuth = aSurvey.Item(i).Azimuth;
+					Trp = (TracePoint)aCalculator.CalcInclinometry(aSurvey, TracePoint.Empty, 0, aMissingPoint.Depth).Last();
+					return;
+				}
 				// Fractional position of the target within its station interval. A value of 0.25
 				// means a quarter of the way from station i to station i + 1.
 				double stWeightingFactor = (aMissingPoint.Depth - aSurvey.Item(i).Depth) /

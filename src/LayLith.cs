@@ -17,7 +17,7 @@ namespace W3DControl
     private string _NameLith = "NoName";
     public double ThkLayWall= 250;
     public double OpacityLith = -1;
-    public Brush BrushTextLay = Brushes.Blue;
+    public Brush BrushTextLay = new SolidColorBrush(Colors.Blue);
 
     public bool viewonlydepth = false;
 

@@ -99,17 +99,18 @@ namespace W3DControl
         {
             List<Point3D> rw = new List<Point3D>();
             double x = 0;
-            // Points are stepped along X, or along Z when plusx is false, moving toward zero from
-            // the sign of LeftTop. Every point in the row sits at a Y offset of steps.Y.
+            // Points are stepped along X, or along Z when plusx is false, from LeftTop toward the
+            // opposite corner at smaller X or Z. Every point in the row sits at a Y offset of
+            // steps.Y.
             for (x = 0; x < size.X; x += steps.X)
             {
                 if (plusx)
                 {
-                    rw.Add(new Point3D(LeftTop.X > 0 ? LeftTop.X - x : LeftTop.X + x, LeftTop.Y > 0 ? LeftTop.Y + steps.Y : LeftTop.Y - steps.Y, LeftTop.Z));
+                    rw.Add(new Point3D(LeftTop.X - x, LeftTop.Y > 0 ? LeftTop.Y + steps.Y : LeftTop.Y - steps.Y, LeftTop.Z));
                 }
                 else
                 {
-                    rw.Add(new Point3D(LeftTop.X, LeftTop.Y > 0 ? LeftTop.Y + steps.Y : LeftTop.Y - steps.Y, LeftTop.Z > 0 ? LeftTop.Z - x : LeftTop.Z + x));
+                    rw.Add(new Point3D(LeftTop.X, LeftTop.Y > 0 ? LeftTop.Y + steps.Y : LeftTop.Y - steps.Y, LeftTop.Z - x));
                 }
             }
             // This is the part left over between the last full step and size.X. It adds one more
@@ -119,11 +120,11 @@ namespace W3DControl
             {
                 if (plusx)
                 {
-                    rw.Add(new Point3D(LeftTop.X > 0 ? LeftTop.X - x - sm + steps.X : LeftTop.X + x + sm, LeftTop.Y > 0 ? LeftTop.Y + steps.Y : LeftTop.Y - steps.Y, LeftTop.Z));
+                    rw.Add(new Point3D(LeftTop.X - x - sm + steps.X, LeftTop.Y > 0 ? LeftTop.Y + steps.Y : LeftTop.Y - steps.Y, LeftTop.Z));
                 }
                 else
                 {
-                    rw.Add(new Point3D(LeftTop.X, LeftTop.Y > 0 ? LeftTop.Y + steps.Y : LeftTop.Y - steps.Y, LeftTop.Z > 0 ? LeftTop.Z - x + steps.X - sm : LeftTop.Z + x + sm));
+                    rw.Add(new Point3D(LeftTop.X, LeftTop.Y > 0 ? LeftTop.Y + steps.Y : LeftTop.Y - steps.Y, LeftTop.Z - x + steps.X - sm));
                 }
             }
             return rw;

@@ -263,7 +263,7 @@ namespace W3DControl
         public double AngleBetween(Vector3D v1, Vector3D v2)
         {
 
-            return (Math.Tanh((v1.X - v2.X) / (v1.Y - v2.Y)) * 180 / Math.PI);
+            return (Math.Atan((v1.X - v2.X) / (v1.Y - v2.Y)) * 180 / Math.PI);
         }
         #endregion
         public void trsPlus(vRectangle vrecR1, vRectangle vrecR2, Point3D p3dTop, Point3D p3dBottom)

@@ -122,12 +122,12 @@ namespace W3DControl
 				x = p3dc.Max( t => t.Z );
 				zM = x > zM ? x : zM;
 				x = p3dc.Min( t => t.Y );
-				// ym and yM start at 0, so the bounds always include 0. Y is overwritten with the
-				// line minimum on each pass.
+				// ym and yM start at 0, so the bounds always include 0. Y takes the line minimum
+				// only where it lies below the meshes.
 				ym = x < ym ? x : ym;
 				x = p3dc.Max( t => t.Y );
 				yM = x > yM ? x : yM;
-				Y = ym;
+				Y = ym < Y ? ym : Y;
 			}
 		}
 		/// <summary>

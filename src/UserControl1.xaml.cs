@@ -405,7 +405,7 @@ namespace W3DControl
                 ThicknessLaysWall = ((_sizes.MaxXYZ * 0.05) > 5.0) ? _sizes.MaxXYZ * 0.05 : 5.0;
                 g3d.LitsThickness = ThicknessLaysWall;
 
-                g3d.LayList = LayLiths;
+                g3d.LayList = new List<LayLith>(LayLiths);
                 g3d.bViewLiths = casep.visiblelitology;
                 g3d.bViewLithsh = casep.visiblelitologyh;
                 // Layers are 0.7 opaque when lithology is shown and fully transparent otherwise.
@@ -456,7 +456,7 @@ namespace W3DControl
                 ThicknessLaysWall = ((aSizes.MaxXYZ * 0.05) > 5.0) ? aSizes.MaxXYZ * 0.05 : 5.0;
                 g3d.LitsThickness = ThicknessLaysWall;
 
-                g3d.LayList = LayLiths;
+                g3d.LayList = new List<LayLith>(LayLiths);
                 g3d.bViewLiths = casep.visiblelitology;
                 g3d.bViewLithsh = casep.visiblelitologyh;
                 g3d.OpacityLith = casep.visiblelitology ? 0.7 : 0;
@@ -481,8 +481,7 @@ namespace W3DControl
         {
             if (GridScale == null) return;
             GridScale.ListLinesClear();
-            // This clears the very list that LayLiths refers to when CreateGrid handed it over, so
-            // LayLiths is empty afterwards.
+            // CreateGrid hands the grid a copy of LayLiths, so this leaves LayLiths as it was.
             if (GridScale.LayList != null) GridScale.LayList.Clear();
             GridScale.M3DGP.Children.Clear();
 
@@ -1120,9 +1119,10 @@ namespace W3DControl
 
         private void button14_Click(object sender, RoutedEventArgs e)
         {
-            // Parse throws on text that is not a number, so anything else entered in the box ends
-            // in an exception here.
-            casep.DHMarker = double.Parse(dhMarker.Text);
+            // Text that is not a number leaves the marker where it is.
+            double depth;
+            if (double.TryParse(dhMarker.Text, out depth))
+                casep.DHMarker = depth;
         }
 
         private void button2_Click_1(object sender, RoutedEventArgs e)
@@ -1518,14 +1518,17 @@ namespace W3DControl
 
         private void button6_Click_4(object sender, RoutedEventArgs e)
         {
-            dhMarker.Text = ToIntStr(Double.Parse(dhMarker.Text) + 1);
+            double depth;
+            if (Double.TryParse(dhMarker.Text, out depth))
+                dhMarker.Text = ToIntStr(depth + 1);
         }
 
         private void button7_Click_1(object sender, RoutedEventArgs e)
         {
-            // The spin box never goes below 0. Parse throws if the text is not a number.
-            if (Double.Parse(dhMarker.Text) > 0)
-                dhMarker.Text = ToIntStr(Double.Parse(dhMarker.Text) - 1);
+            // The spin box never goes below 0. Text that is not a number is left as it is.
+            double depth;
+            if (Double.TryParse(dhMarker.Text, out depth) && depth > 0)
+                dhMarker.Text = ToIntStr(depth - 1);
         }
 
         private void viewdmarker_Checked(object sender, RoutedEventArgs e)
@@ -1549,7 +1552,8 @@ namespace W3DControl
         private static void ExportKerkythea(Viewport3D view, string fileName, Brush background, int width, int height)
         {
             var exporter = new BitmapExporter();
-            exporter.Export(view, new FileStream(@"d:\test", FileMode.Append));
+            using (var stream = new FileStream(fileName, FileMode.Create))
+                exporter.Export(view, stream);
 
         }
     }

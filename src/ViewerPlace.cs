@@ -269,9 +269,14 @@ namespace W3DControl
         /// <param name="vb"></param>
         public void DrawPlace(Point3D center, Vector3D va, Vector3D vb)
         {
-            // The new element has no model or handlers. Anything still holding the old WPlace3D
-            // keeps that old element.
+            // The new element gets its own mesh, built as by the constructor with two vectors.
+            // Anything still holding the old WPlace3D keeps that old element.
             mui3d = new ModelUIElement3D();
+            mg3d = new MeshGeometry3D();
+            SetCp(center);
+            _VectorA = va;
+            _VectorB = vb;
+            CreateViewer();
         }
 
         void mui3d_MouseDown(object sender, MouseButtonEventArgs e)

@@ -124,7 +124,7 @@ namespace W3DControl
                     {
                         // The nearest point at or below dH in Y is the other end. If dH hits a
                         // point exactly, both ends are the same point, and the zero deltas below
-                        // produce NaN.
+                        // produce NaN offsets, which NanTo turns into 0.
                         Point3D ptr = (from x in li2
                             orderby x.Point.Y
                             select x).First().Point;
@@ -143,8 +143,8 @@ namespace W3DControl
                         // Dividing by the tangent gives the horizontal offset in proportion to how
                         // far down the segment dH lies. For example, with dQ = 5 and a 45-degree
                         // slope, dxp = 5.
-                        double dxp = dQ / Math.Tan(Ax/ 180.0 *Math.PI);
-                        double dzp = dQ / Math.Tan(Az / 180.0 * Math.PI);
+                        double dxp = NanTo(dQ / Math.Tan(Ax/ 180.0 *Math.PI));
+                        double dzp = NanTo(dQ / Math.Tan(Az / 180.0 * Math.PI));
 
                         double dX = PTemp.X + dxp;
                         double dZ = PTemp.Z + dzp;
@@ -163,9 +163,8 @@ namespace W3DControl
         // возможны значения NaN от напряжения Акселерометра и Магнитометра
         double NanTo(double value)
         {
-            // This compares the text form and matches only NaN, so infinities pass through
-            // unchanged.
-            if (value.ToString() == "NaN")
+            // Only NaN is matched, so infinities pass through unchanged.
+            if (double.IsNaN(value))
                 return 0.0;
 
             return value;
@@ -217,15 +216,14 @@ namespace W3DControl
 
                         double dQ = dH - PTemp.Y;
 
-                        double dxp = dQ / Math.Tan(Ax / 180.0 * Math.PI);
-                        double dzp = dQ / Math.Tan(Az / 180.0 * Math.PI);
+                        double dxp = NanTo(dQ / Math.Tan(Ax / 180.0 * Math.PI));
+                        double dzp = NanTo(dQ / Math.Tan(Az / 180.0 * Math.PI));
 
                         double dX = PTemp.X + dxp;
                         double dZ = PTemp.Z + dzp;
 
 
-                        // Here NaN from a zero-length segment becomes 0. GetCenter does not do
-                        // this.
+                        // Here a NaN coordinate of the trace itself becomes 0.
                         dX = NanTo(dX);
                         dZ = NanTo(dZ);
 

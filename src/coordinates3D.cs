@@ -216,6 +216,7 @@ namespace W3DControl
             _radius = Radius;
             _angle = Angle;
             _top = HLength.topH;
+            _bottom = HLength.bottomH;
             _astep = astep;
             ReSolvePoints();
         }
@@ -238,9 +239,9 @@ namespace W3DControl
             // The circle lies in the XZ plane at height _top. The sine result is stored in Z.
             P1.p3D = new Point3D(x1, _top , y1);
             P2.p3D = new Point3D(x2, _top, y2);
-            // P3 and P4 are always reset to the origin here.
-            P3.p3D = new Point3D();
-            P4.p3D = new Point3D();
+            // P3 and P4 are the same two points at height _bottom.
+            P3.p3D = new Point3D(x1, _bottom, y1);
+            P4.p3D = new Point3D(x2, _bottom, y2);
             
         }
 

@@ -41,5 +41,16 @@ namespace W3DControl.Tests
             Assert.Equal(0.5, missing.Azimuth);
             Assert.Equal(trace[2].Depth, InclinometryCalculator.Trp.Depth);
         }
+
+        [Fact]
+        public void PointBelowLastStationRunsStraightOn()
+        {
+            var missing = new Survey(400);
+            InclinometryCalculator.CalcMissingPoint(list, missing, new InclinometryCalculator());
+            Assert.Equal(90 * Degree, missing.Angle);
+            Assert.Equal(0.5, missing.Azimuth);
+            Assert.Equal(trace[3].Depth, InclinometryCalculator.Trp.Depth, 9);
+            Assert.Equal(trace[3].North + 100 * Math.Cos(0.5), InclinometryCalculator.Trp.North, 9);
+        }
     }
 }
