@@ -256,9 +256,9 @@ namespace W3DControl
 
             foreach(Pipe3D p3d in listP3D)
             {
-                // The shallowest trace point is negated to make it a positive depth. A pipe is
-                // listed once its top is shallower than dH. A pipe with no trace points throws in
-                // Max.
+                // Trace Y are positive depths, and the callers pass the negated marker depth as
+                // dH, so a pipe is listed once its deepest trace point lies below the marker. A
+                // pipe with no trace points throws in Max.
                 if(p3d.TracePoints.Max(t => t.Point.Y) * -1.0 < dH)
                 {
                     li2d.Add(new Pipe2D(p3d.DLength.ToString(), p3d.inDiameter, p3d.Thickness, p3d.DefColor));
