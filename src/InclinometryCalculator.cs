@@ -124,19 +124,19 @@ namespace W3DControl
 			ITracePoint CurrPoint = aStart;
 			for( int i = 1; i < aSurvey.Count; i++ )
 			{
-                var fric = aSurvey.Item( i - 1 );
-				ISurvey patr;
+                var upper = aSurvey.Item( i - 1 );
+				ISurvey lower;
 				bool Last = false;
 				if (aSurvey.Item(i).Depth < aBottom)
-					patr = aSurvey.Item(i);
+					lower = aSurvey.Item(i);
 				else
 				{
 					// A station at or below aBottom is replaced by a point at aBottom with that
 					// station's angles, and the walk then stops.
-					patr = new Survey(aBottom, aSurvey.Item(i).Angle, aSurvey.Item(i).Azimuth);
+					lower = new Survey(aBottom, aSurvey.Item(i).Angle, aSurvey.Item(i).Azimuth);
 					Last = true;
 				}
-				var P = CalcPointInternal(patr.Depth - fric.Depth, fric.Angle, patr.Angle, fric.Azimuth, patr.Azimuth);
+				var P = CalcPointInternal(lower.Depth - upper.Depth, upper.Angle, lower.Angle, upper.Azimuth, lower.Azimuth);
 				CurrPoint.Add(P);
 				result.Add(CurrPoint.Clone());
 				if( Last )
@@ -145,9 +145,9 @@ namespace W3DControl
                 }
 				// When aBottom lies below the last station, the trajectory is extended straight
 				// with the last station's angles.
-				if( i == aSurvey.Count - 1 && aBottom > patr.Depth )
+				if( i == aSurvey.Count - 1 && aBottom > lower.Depth )
 				{
-					P = CalcPointInternal(aBottom - patr.Depth, patr.Angle, patr.Angle, patr.Azimuth, patr.Azimuth);
+					P = CalcPointInternal(aBottom - lower.Depth, lower.Angle, lower.Angle, lower.Azimuth, lower.Azimuth);
 					CurrPoint.Add( P );
 					result.Add( CurrPoint.Clone() );
 				}
