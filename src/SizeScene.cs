@@ -96,7 +96,7 @@ namespace W3DControl
 			if( ModelVisuals.Count() > 0 )
 			{
 				var lMMs = new List< MinMax >();
-				ModelVisuals.Cast< ModelVisual3D >().ToList().ForEach( t => lMMs.Add( GSM( t ) ) ); ;
+				ModelVisuals.Cast< ModelVisual3D >().ToList().ForEach( t => lMMs.Add( GetMinMax( t ) ) );
 				// Visuals without mesh content contribute a default MinMax to these aggregates.
 				// NaN results are turned into 0.
 				xm = NanTo(lMMs.Min( t => t.xmin ));
@@ -136,7 +136,7 @@ namespace W3DControl
 		/// <param name="OriginalPoint">Точка в прежней системе координат</param>
 		/// <param name="trsf">Аффинное преобразование системны координат</param>
 		/// <returns>Точка в новой системе координат</returns>
-		private Point3D GetWhithTransform( Point3D OriginalPoint, Transform3D trsf )
+		private Point3D GetWithTransform( Point3D OriginalPoint, Transform3D trsf )
 		{
 			return trsf.Transform( OriginalPoint );
 		}
@@ -145,7 +145,7 @@ namespace W3DControl
 		/// </summary>
 		/// <param name="mv3d">3D-объект</param>
 		/// <returns>Структура минимальных и максимальных координат 3D-объекта</returns>
-		private MinMax GSM( ModelVisual3D mv3d )
+		private MinMax GetMinMax( ModelVisual3D mv3d )
 		{
 			MinMax lsmm = new MinMax();
 			if( !( mv3d.Content is GeometryModel3D ) )
@@ -156,12 +156,12 @@ namespace W3DControl
 			var meshGeometry3D = ((mv3d.Content as GeometryModel3D).Geometry as MeshGeometry3D);
 			var p3dc_Output = TransformPoints( meshGeometry3D.Positions, mv3d );
 
-            lsmm.xmin = p3dc_Output.Cast< Point3D >().Min( t => t.X );
-            lsmm.xmax = p3dc_Output.Cast< Point3D >().Max( t => t.X );
-            lsmm.zmin = p3dc_Output.Cast< Point3D >().Min( t => t.Z );
-            lsmm.zmax = p3dc_Output.Cast< Point3D >().Max( t => t.Z );
-            lsmm.ymin = p3dc_Output.Cast< Point3D >().Min( t => t.Y );
-            lsmm.ymax = p3dc_Output.Cast< Point3D >().Max( t => t.Y );
+            lsmm.xmin = p3dc_Output.Min( t => t.X );
+            lsmm.xmax = p3dc_Output.Max( t => t.X );
+            lsmm.zmin = p3dc_Output.Min( t => t.Z );
+            lsmm.zmax = p3dc_Output.Max( t => t.Z );
+            lsmm.ymin = p3dc_Output.Min( t => t.Y );
+            lsmm.ymax = p3dc_Output.Max( t => t.Y );
             return lsmm;
 		}
 		/// <summary>
@@ -174,7 +174,7 @@ namespace W3DControl
 			// model itself are not included.
 			var p3dc_ = new List< Point3D >( p3dc.Count );
 			for( int i = 0; i < p3dc.Count; i++ )
-				p3dc_.Add( GetWhithTransform( p3dc[ i ], mv3d.Transform ) );
+				p3dc_.Add( GetWithTransform( p3dc[ i ], mv3d.Transform ) );
 			return new Point3DCollection( p3dc_ );
 		}
 	}
