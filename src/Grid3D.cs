@@ -289,14 +289,14 @@ namespace W3DControl
       minmax.zmax = zmax;
       minmax.ymax = ymax;
 
-      double removeiffSmall = 5.532;
+      double markerThickness = 5.532;
 
       // The vertical marker is drawn from the bottom of the grid to its top at x=0,y=0.
       // DepthMarkerXY and SetMarkerDepthXYZ move it later.
       DepthMarkerRed=DrawLinef(
       new Point3D(0, 0, minmax.zmin),
       new Point3D(0, 0, minmax.zmax),
-      removeiffSmall, _colormarkerdepth);
+      markerThickness, _colormarkerdepth);
       DepthMarkerRedX = DrawLinef(
         new Point3D(minmax.xmin, 0, minmax.zmax - 1),
         new Point3D(minmax.xmax, 0, minmax.zmax - 1),
@@ -336,7 +336,7 @@ namespace W3DControl
         double scan = 0;
         if (LayList != null && LayList.Count > 0)
         {
-          scan = LayList.Sum(t => t.Height); ;
+          scan = LayList.Sum(t => t.Height);
 
           LitsThickness = scan / 20;
 
@@ -483,16 +483,13 @@ namespace W3DControl
       List<LayLith> l3d = ll.Lays;
       if (l3d.Count < 1)
         return 0;
-      double maxd=l3d.Max(t => t.Bottom);
-
-      return maxd;
+      return l3d.Max(t => t.Bottom);
     }
     public double OpacityLith = 0.5;
     
-    private string FT(double dval)
+    private string FormatNumber(double dval)
     {
-      string s = string.Format("{0:0.#}", dval);
-      return s;
+      return string.Format("{0:0.#}", dval);
     }
 
     private ScreenSpaceLines3D DrawLine(Point3D pstart, Point3D pend, double tkn, Color clr)
@@ -541,7 +538,7 @@ namespace W3DControl
     {
       Vector3D w = o3d.Horizont;
       Vector3D v = o3d.Vertical;
-      this.M3DG.Children.Add(CreateTextLabel3D(FT(dText),
+      this.M3DG.Children.Add(CreateTextLabel3D(FormatNumber(dText),
         br, TwoSides,
         h,
         Centr, w, v));
