@@ -89,7 +89,7 @@ namespace W3DControl
         /// Точки окружности - нижняя  и верхняя часть
         /// </summary>
         public List<Point3D> pCollection =new List<Point3D>();
-        public Disk3D() { new List<Point3D>(); }
+        public Disk3D() { }
         public Disk3D(double aMaxAngle, double aAngleStep )
         {
             int sz = 0;
@@ -164,11 +164,11 @@ namespace W3DControl
         public void PlusAngle(Point3D p3d, double angle, double azimuth, double radius)
         {
             // если один из углов неопределено , то считаем его равным 0
-            if (angle.ToString()==double.NaN.ToString())
+            if (double.IsNaN(angle))
             {
                 angle = 0;
             }
-            if (azimuth.ToString()==double.NaN.ToString())
+            if (double.IsNaN(azimuth))
             {
                 azimuth = 0;
             }
@@ -304,8 +304,8 @@ namespace W3DControl
     /// </summary>
     public class Pipe2D
     {
-        private double _tkn = new double();
-        private double _dmtr = new double();
+        private double _tkn;
+        private double _dmtr;
         private string _Name = "NoNameTypePipe";
         private System.Windows.Media.Color _color = System.Windows.Media.Colors.Green;
 
