@@ -497,13 +497,13 @@ namespace W3DControl
         private void ShowWPlace()
         {
             if (vpl != null)
-                vpl.WPlaseVisible(true);
+                vpl.WPlaceVisible(true);
         }
 
         private void HideWPlace()
         {
             if (vpl != null)
-                vpl.WPlaseVisible(false);
+                vpl.WPlaceVisible(false);
         }
         public double OpacityLith = 0.5;
         /// <summary>

@@ -105,10 +105,6 @@ namespace W3DControl
         public ViewerPlace(Point3D cP, double AngleX, double AngleZ)
         {
             SetCp(cP);
-
-            double asx = Math.Cos(AngleX * Math.PI / 180);
-            double asz = Math.Cos(AngleZ * Math.PI / 180);
-
             CreateViewer();
         }
 
@@ -116,7 +112,7 @@ namespace W3DControl
         /// Вывести или спрятать на сцене плоскость перемещения
         /// </summary>
         /// <param name="setvisible"></param>
-        public void WPlaseVisible(bool setvisible)
+        public void WPlaceVisible(bool setvisible)
         {
             if (mui3d == null) return;
             if (setvisible)
@@ -148,7 +144,7 @@ namespace W3DControl
             SolidColorBrush ssoc = new SolidColorBrush(Brushes.GreenYellow.Color);
             ssoc.Opacity = 0.5;
 
-            DiffuseMaterial dm = new DiffuseMaterial() { Brush = (Brush)ssoc };
+            DiffuseMaterial dm = new DiffuseMaterial() { Brush = ssoc };
 
             // The quad lies flat in the XZ plane at height cPoint.Y, with corners at ±s. For
             // example, s = 0.1 gives a 0.2 × 0.2 square.
