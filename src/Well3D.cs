@@ -111,7 +111,7 @@ namespace W3DControl
                 {
                     // The nearest trace point at or above dH in Y is one end of the bracketing
                     // segment.
-                    Point3D PTemp = (from x in li1 
+                    Point3D pAbove = (from x in li1 
                         orderby x.Point.Y descending
                         select x).First().Point;
 
@@ -125,20 +125,20 @@ namespace W3DControl
                         // The nearest point at or below dH in Y is the other end. If dH hits a
                         // point exactly, both ends are the same point, and the zero deltas below
                         // produce NaN offsets, which NanTo turns into 0.
-                        Point3D ptr = (from x in li2
+                        Point3D pBelow = (from x in li2
                             orderby x.Point.Y
                             select x).First().Point;
 
-                        double AngleX = ptr.X - PTemp.X;
-                        double AngleZ = ptr.Z - PTemp.Z;
-                        double AngleY = ptr.Y - PTemp.Y;
+                        double deltaX = pBelow.X - pAbove.X;
+                        double deltaZ = pBelow.Z - pAbove.Z;
+                        double deltaY = pBelow.Y - pAbove.Y;
 
                         // These are the slopes of the segment in degrees against the X and Z axes.
                         // A zero X or Z change gives Atan(±∞), which is ±90.
-                        double Ax = Math.Atan(AngleY / AngleX) * 180.0 / Math.PI;
-                        double Az = Math.Atan(AngleY / AngleZ) * 180.0 / Math.PI;
+                        double Ax = Math.Atan(deltaY / deltaX) * 180.0 / Math.PI;
+                        double Az = Math.Atan(deltaY / deltaZ) * 180.0 / Math.PI;
 
-                        double dQ = dH - PTemp.Y;
+                        double dQ = dH - pAbove.Y;
 
                         // Dividing by the tangent gives the horizontal offset in proportion to how
                         // far down the segment dH lies. For example, with dQ = 5 and a 45-degree
@@ -146,8 +146,8 @@ namespace W3DControl
                         double dxp = NanTo(dQ / Math.Tan(Ax/ 180.0 *Math.PI));
                         double dzp = NanTo(dQ / Math.Tan(Az / 180.0 * Math.PI));
 
-                        double dX = PTemp.X + dxp;
-                        double dZ = PTemp.Z + dzp;
+                        double dX = pAbove.X + dxp;
+                        double dZ = pAbove.Z + dzp;
 
                         // X and Z are swapped and negated to match the scene axes.
                         return new PointC3D(new Point3D(-dZ, dH, -dX), Ax, Az);
@@ -192,7 +192,7 @@ namespace W3DControl
 
                 if (li1.ToList().Count > 0)
                 {
-                    Point3D PTemp = (from x in li1
+                    Point3D pAbove = (from x in li1
                                      orderby x.Point.Y descending
                                      select x).First().Point;
 
@@ -203,24 +203,24 @@ namespace W3DControl
 
                     if (li2.ToList().Count > 0)
                     {
-                        Point3D ptr = (from x in li2
+                        Point3D pBelow = (from x in li2
                                        orderby x.Point.Y
                                        select x).First().Point;
 
-                        double AngleX = ptr.X - PTemp.X;
-                        double AngleZ = ptr.Z - PTemp.Z;
-                        double AngleY = ptr.Y - PTemp.Y;
+                        double deltaX = pBelow.X - pAbove.X;
+                        double deltaZ = pBelow.Z - pAbove.Z;
+                        double deltaY = pBelow.Y - pAbove.Y;
 
-                        double Ax = Math.Atan(AngleY / AngleX) * 180.0 / Math.PI;
-                        double Az = Math.Atan(AngleY / AngleZ) * 180.0 / Math.PI;
+                        double Ax = Math.Atan(deltaY / deltaX) * 180.0 / Math.PI;
+                        double Az = Math.Atan(deltaY / deltaZ) * 180.0 / Math.PI;
 
-                        double dQ = dH - PTemp.Y;
+                        double dQ = dH - pAbove.Y;
 
                         double dxp = NanTo(dQ / Math.Tan(Ax / 180.0 * Math.PI));
                         double dzp = NanTo(dQ / Math.Tan(Az / 180.0 * Math.PI));
 
-                        double dX = PTemp.X + dxp;
-                        double dZ = PTemp.Z + dzp;
+                        double dX = pAbove.X + dxp;
+                        double dZ = pAbove.Z + dzp;
 
 
                         // Here a NaN coordinate of the trace itself becomes 0.
