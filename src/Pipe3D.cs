@@ -197,7 +197,7 @@ namespace W3DControl
             }
         }
         #region Vector
-        private float dtf(double val)
+        private float ToFloat(double val)
         {
             return float.Parse(val.ToString());
         }
@@ -231,10 +231,8 @@ namespace W3DControl
         /// </summary>
         private void TrianglesNormals()
         {
-            var normals = _mg3d.Normals;
             var normalsCount = _mg3d.Positions.Count;
             List<Vector3D> vector3DCollection = new List<Vector3D>(normalsCount);
-            normalsCount = _mg3d.Positions.Count;
             for (int i = 0; i < normalsCount; i++)
             {
                 vector3DCollection.Add(new Vector3D());
@@ -524,8 +522,8 @@ namespace W3DControl
         {
             _lSegmente = 5;
             double vLi0, vLi1 = 0;
-            double temp0 = 0;
-            double temp1 = 0;
+            double prevX = 0;
+            double prevY = 0;
             // Angular step count per ring: Atan(R1/_lSegmente/R1) reduces to Atan(1/_lSegmente),
             // so with _lSegmente = 5 the step is about 11.31 degrees and h = (int)(360/11.31) =
             // 31, independent of radius. R1 must be non-zero or the ratio is NaN.
@@ -544,13 +542,13 @@ namespace W3DControl
             for (int n = 0; n < TracePoints.Count; n++)
             {
                 vLi0 = TracePoints[n].Point.Y;
-                temp0 = TracePoints[ti1].Point.X;
-                temp1 = TracePoints[ti1].Point.Y;
-                var temp2 = TracePoints[ti1].Point.Z;
+                prevX = TracePoints[ti1].Point.X;
+                prevY = TracePoints[ti1].Point.Y;
+                var prevZ = TracePoints[ti1].Point.Z;
 
-                var temp2_0 = TracePoints[n].Point.X;
-                var temp2_1 = TracePoints[n].Point.Y;
-                var temp2_2 = TracePoints[n].Point.Z;
+                var pointX = TracePoints[n].Point.X;
+                var pointY = TracePoints[n].Point.Y;
+                var pointZ = TracePoints[n].Point.Z;
 
                 ti = 0;
                 // A trace point is skipped only when it repeats the point of the last disk built;
@@ -569,21 +567,21 @@ namespace W3DControl
                         {
                             HeightLength hl = new HeightLength(vLi0, vLi1);
                             vrecR1 = new vRectangle(R1, t1, hl, sh);
-                            vrecR2 = new vRectangle(R2, t1, hl, dtf(sh));
-                            trsPlus(vrecR1, vrecR2, new Point3D(temp2_0, temp2_1, temp2_2), new Point3D(temp0, temp1, temp2));
+                            vrecR2 = new vRectangle(R2, t1, hl, ToFloat(sh));
+                            trsPlus(vrecR1, vrecR2, new Point3D(pointX, pointY, pointZ), new Point3D(prevX, prevY, prevZ));
 
-                                Point3D r1P12 = vrecR1.P1.p3D;
-                                Point3D r1P24 = vrecR1.P2.p3D;
+                                Point3D innerP1 = vrecR1.P1.p3D;
+                                Point3D innerP2 = vrecR1.P2.p3D;
                                 
-                                Point3D r2P13 = vrecR2.P1.p3D;
+                                Point3D outerP1 = vrecR2.P1.p3D;
 
-                                Point3D r2P25 = vrecR2.P2.p3D;
+                                Point3D outerP2 = vrecR2.P2.p3D;
 
 
-                                d3dpol0.Add(r1P12);
-                                d3dpol0.Add(r1P24);
-                                d3dpol0.Add(r2P13);
-                                d3dpol0.Add(r2P25);
+                                d3dpol0.Add(innerP1);
+                                d3dpol0.Add(innerP2);
+                                d3dpol0.Add(outerP1);
+                                d3dpol0.Add(outerP2);
 
                                 ti++;
                             
@@ -611,22 +609,22 @@ namespace W3DControl
                 var dp1 = dc[i];
                 if (!(dp0.CenterPoint == dp1.CenterPoint))
                 {
-                    Point3D d3d00 = dp0.CenterPoint;
-                    Point3D d3d17 = dp1.CenterPoint;
+                    Point3D center0 = dp0.CenterPoint;
+                    Point3D center1 = dp1.CenterPoint;
                     if (i == 1)
                     {
                         // A bottom angle of zero is replaced by 45 degrees for the first disk; any
                         // other value passes to RotateAxis as the requested angle.
                         if (dAngle == 0)
                         {
-                            RotateAxis(d3d00, d3d17, dp0, 45);
+                            RotateAxis(center0, center1, dp0, 45);
                         }
                         else
                         {
-                            RotateAxis(d3d00, d3d17, dp0, dAngle);
+                            RotateAxis(center0, center1, dp0, dAngle);
                         }
                     }
-                    RotateAxis(d3d00, d3d17, dp1, 0);
+                    RotateAxis(center0, center1, dp1, 0);
                     RotateAxis(dp0, dp1);
                     // From the third disk on, the middle disk is tilted around the normal of the
                     // bend plane by 90 + a01/2 - 180 degrees; for a straight run a01 = 180 gives 0
@@ -689,7 +687,7 @@ namespace W3DControl
             double dst=double.MaxValue;
             Point3D p0 = disk1.pCollection.First();
             Point3D p1 = disk2.pCollection.First();
-            int ind_loskip = -1;
+            int nearestIndex = -1;
             for(int i=0;i< disk2.pCollection.Count;i++)
             {
                 Point3D  pnew = disk2.pCollection[i];
@@ -698,17 +696,17 @@ namespace W3DControl
                 {
                     dst = ddst;
                     p1 = disk2.pCollection[i];
-                    ind_loskip = i;
+                    nearestIndex = i;
                 }
             }
             double dAngle = Vector3D.AngleBetween(toV3D(disk2.CenterPoint, disk2.pCollection.First()), toV3D(disk2.CenterPoint, p1));
             var ca = toV3D(disk1.CenterPoint, disk2.CenterPoint);
             ca.Normalize();
-            int znak = 1;
-            if (ind_loskip < disk2.Count / 2)
-                znak = -1;
+            int sign = 1;
+            if (nearestIndex < disk2.Count / 2)
+                sign = -1;
 
-            RotateDisk(disk2, ca, dAngle*znak);
+            RotateDisk(disk2, ca, dAngle*sign);
         }
 
         /// <summary>
