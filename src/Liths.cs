@@ -185,22 +185,22 @@ namespace W3DControl
             // so texture coordinates are not shared.
             for (int i = 0; i < rowarr.Count - 1; i++)
             {
-                var p485 = rowarr[i];
-                var p495 = rowarr[i + 1];
-                for (int j = 0; j < p485.Count - 1; j++)
+                var row = rowarr[i];
+                var nextRow = rowarr[i + 1];
+                for (int j = 0; j < row.Count - 1; j++)
                 {                    
-                    int ip1 = AddPoint(p485[j], mgall);
-                    int ip2 = AddPoint(p495[j], mgall);
-                    int ip3 = AddPoint(p495[j + 1], mgall);
-                    int ip4 = AddPoint(p485[j + 1], mgall);
+                    int ip1 = AddPoint(row[j], mgall);
+                    int ip2 = AddPoint(nextRow[j], mgall);
+                    int ip3 = AddPoint(nextRow[j + 1], mgall);
+                    int ip4 = AddPoint(row[j + 1], mgall);
                     // The height and width of a quad are measured in tile units, so the texture
                     // repeats instead of stretching. For example, a quad 2.5 tiles wide gets u =
                     // 2.5.
                     double dpx = Amns(rowarr[i][j].Y, rowarr[i + 1][j + 1].Y);
-                    double dp = Amns(p485[j].X, p485[j + 1].X);
+                    double dp = Amns(row[j].X, row[j + 1].X);
                     if (dp == 0)
                     {
-                        dp = Amns(p485[j].Z, p485[j + 1].Z);
+                        dp = Amns(row[j].Z, row[j + 1].Z);
                     }
                     double xp = Math.Round(dp / (mlt * dl), 1);
                     double yp = Math.Round(dpx / (smlt * dl), 1);
@@ -234,7 +234,7 @@ namespace W3DControl
             // stretched once over the whole rectangle.
             int[] mm = new int[] { i1, i2, i4, i2, i3, i4 };
             foreach (int m in mm) mg.TriangleIndices.Add(m);
-            AddTxtrCoordinate(string.Format("0,0 1,0 1,1 0,1"), mg);
+            AddTxtrCoordinate("0,0 1,0 1,1 0,1", mg);
             return mg;
         }
 
