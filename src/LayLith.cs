@@ -62,7 +62,7 @@ namespace W3DControl
         return;
       // Any positive opacity is capped to a fixed 0.7, while zero or negative values pass through.
       // Both materials need to have been set, because only GMaterial is checked for null.
-      double opacity = invisible > 0 ? 0.7 : invisible;
+      double opacity = invisible > 0 ? Liths.DefOpacity : invisible;
       BMaterial.Brush.Opacity=GMaterial.Brush.Opacity= opacity;
       BrushTextLay.Opacity = BMaterial.Brush.Opacity;
     }
@@ -72,7 +72,7 @@ namespace W3DControl
       // This needs BMaterial to be assigned first. The new border brush always starts at 0.7
       // opacity.
       BMaterial.Brush = new SolidColorBrush(bordercolor);
-      BMaterial.Brush.Opacity = 0.7;
+      BMaterial.Brush.Opacity = Liths.DefOpacity;
     }
   }
 }
