@@ -80,7 +80,7 @@ namespace W3DControl {
         /// Shared by the button click and double click of every colour box. The label beside the
         /// box is underlined while the colour dialog is open.
         /// </summary>
-        private void ColorDilogExecute(ButtonEdit be) {
+        private void ColorDialogExecute(ButtonEdit be) {
             if(be == null) return;
             SetUnderlineLabel(be, true);
             try {
@@ -104,8 +104,8 @@ namespace W3DControl {
 			if(be == DrillStringColor) { Lc_Wc_DS_Color.Font = new System.Drawing.Font(Lc_Wc_DS_Color.Font, bold ? System.Drawing.FontStyle.Underline : System.Drawing.FontStyle.Regular); return; }
 			if(be == CasingStringColor) { Lc_Wc_CS_Color.Font = new System.Drawing.Font(Lc_Wc_CS_Color.Font, bold ? System.Drawing.FontStyle.Underline : System.Drawing.FontStyle.Regular); return; }
         }
-        private void ColorEdit_DoubleClick(object sender, EventArgs e) { ColorDilogExecute(sender as ButtonEdit); }
-        private void ColorEdit_ButtonClick(object sender, ButtonPressedEventArgs e) { ColorDilogExecute(sender as ButtonEdit); }
+        private void ColorEdit_DoubleClick(object sender, EventArgs e) { ColorDialogExecute(sender as ButtonEdit); }
+        private void ColorEdit_ButtonClick(object sender, ButtonPressedEventArgs e) { ColorDialogExecute(sender as ButtonEdit); }
 
         /// <summary>
         /// One ColorDialog is shared by all boxes, so its custom colours and last choice carry over
