@@ -118,10 +118,10 @@ namespace W3DControl
 
         public double hdMarker { get { return casep.DHMarker; } set { casep.DHMarker = value; } }
 
-        private double _idfacatror = 0;
+        private double _idfactor = 0;
         public Visibility SMTVD { get { return casep.SMTVD; } }
-        public void SetDefaultIDFactor() { _idfacatror = 0; }
-        public double dIDFactor { get { return _idfacatror; } }
+        public void SetDefaultIDFactor() { _idfactor = 0; }
+        public double dIDFactor { get { return _idfactor; } }
         /// <summary>
         /// CreateGrid passes _RQ / 100 to the grid as its diameter factor. With the default -1 that
         /// gives -0.01.
@@ -147,8 +147,8 @@ namespace W3DControl
         public double SetIDFactor(double maxID, double maxTVD)
         {
             double md = maxTVD / 9.0f;
-            _idfacatror = md / maxID;
-            return _idfacatror;
+            _idfactor = md / maxID;
+            return _idfactor;
         }
 
         /// <summary>
@@ -158,8 +158,8 @@ namespace W3DControl
         public double SetWellBoreFactor(double maxID, double maxTVD)
         {
             double md = maxTVD / 10.0f;
-            _idfacatror = md / maxID;
-            return _idfacatror;
+            _idfactor = md / maxID;
+            return _idfactor;
         }
 
         /// <summary>
@@ -169,8 +169,8 @@ namespace W3DControl
         public double SetWellConstructionFactor(double maxID, double maxTVD)
         {
             double md = maxTVD / 50.0f;
-            _idfacatror = md / maxID;
-            return _idfacatror;
+            _idfactor = md / maxID;
+            return _idfactor;
         }
 
         public Viewport3D VP3DD
@@ -299,9 +299,9 @@ namespace W3DControl
 
         /// <summary>
         /// True only for a ModelVisual3D whose content is a Model3DGroup whose first child is
-        /// exactly obj2. ActivisionLight uses this to find the visual already holding its light.
+        /// exactly obj2. ActivateLight uses this to find the visual already holding its light.
         /// </summary>
-        private Boolean his(object obj1, object obj2) {
+        private Boolean HoldsLight(object obj1, object obj2) {
             if (!(obj1 is ModelVisual3D)) return false;
             if ((obj1 as ModelVisual3D).Content as Model3DGroup != null)
             {
@@ -317,7 +317,7 @@ namespace W3DControl
         /// Keeps one shared point light at the camera position. The visual holding it is added only
         /// the first time; later calls just move the existing light.
         /// </summary>
-        private void ActivisionLight()
+        private void ActivateLight()
         {
             Point3D newPos = MainViewPort.Camera.Position;
 
@@ -338,7 +338,7 @@ namespace W3DControl
             sourceLight.Color = Colors.DarkSlateGray;
             // ToList takes a copy, so scanning it cannot be disturbed when Children is added to
             // below.
-            var query = (from t in MainViewPort.Children.ToList() where his(t, sourceLight) select t).ToList();
+            var query = (from t in MainViewPort.Children.ToList() where HoldsLight(t, sourceLight) select t).ToList();
             if (query.Count == 0)
             {
                 visual.Children.Add(sourceLight);
@@ -410,7 +410,7 @@ namespace W3DControl
                 g3d.bViewLithsh = casep.visiblelitologyh;
                 // Layers are 0.7 opaque when lithology is shown and fully transparent otherwise.
                 // The label text uses the same opacity.
-                g3d.OpacityLith = casep.visiblelitology ? 0.7 : 0;
+                g3d.OpacityLith = casep.visiblelitology ? Liths.DefOpacity : 0;
                 g3d.brushText = new SolidColorBrush(casep.textcolor) { Opacity = g3d.OpacityLith };
             }
 
@@ -459,7 +459,7 @@ namespace W3DControl
                 g3d.LayList = new List<LayLith>(LayLiths);
                 g3d.bViewLiths = casep.visiblelitology;
                 g3d.bViewLithsh = casep.visiblelitologyh;
-                g3d.OpacityLith = casep.visiblelitology ? 0.7 : 0;
+                g3d.OpacityLith = casep.visiblelitology ? Liths.DefOpacity : 0;
                 g3d.brushText = new SolidColorBrush(casep.textcolor) { Opacity = g3d.OpacityLith };
             }
 
@@ -762,7 +762,7 @@ namespace W3DControl
         /// </summary>
         private float DtF(double dbl)
         {
-            return (float)Single.Parse(dbl.ToString());
+            return Single.Parse(dbl.ToString());
         }
 
         #region Data Pipes
@@ -867,7 +867,7 @@ namespace W3DControl
         {
             List<PointC3D> le = new List<PointC3D>();
             // With no factor set, the sizes are multiplied by 1000.
-            double factor = dIDFactor == 0 ? (1000) : (dIDFactor);
+            double factor = dIDFactor == 0 ? Pipe3D.IDFactor : dIDFactor;
 
             // A reversed interval is collapsed to zero length at Top, so the message check that
             // follows it no longer fires.
@@ -926,7 +926,7 @@ namespace W3DControl
         public Pipe3D CreatePipe(double Dmtr, double Ths, LengthTB aTB, System.Windows.Media.Brush SetBr, double AngleUnCute)
         {
             List<PointC3D> le = new List<PointC3D>();
-            double factor = dIDFactor == 0 ? (1000) : (dIDFactor);
+            double factor = dIDFactor == 0 ? Pipe3D.IDFactor : dIDFactor;
 
             if (aTB.Top > aTB.Bottom) aTB.Bottom = aTB.Top;
 
@@ -1000,7 +1000,7 @@ namespace W3DControl
 
             if (Well.listB3D.Count == 0)
             {
-                Bit3D b = new Bit3D(element, le, dIDFactor == 0 ? (1000) : (dIDFactor));
+                Bit3D b = new Bit3D(element, le, dIDFactor == 0 ? Pipe3D.IDFactor : dIDFactor);
                 Well.listB3D.Add(b);
 
                 if (bmetal)
@@ -1234,55 +1234,53 @@ namespace W3DControl
 
             int stx = cw - (left + scbast);
 
-            // cy is taken from the width and cx from the height. The names are crossed relative to
-            // their use below.
-            int cy = cw / 2;
-            int cx = ch / 2;
+            int midX = cw / 2;
+            int midY = ch / 2;
 
             // Ticks run from the vertical centre both ways: every 2 px thin, every 10 px medium,
             // every 50 px long and labelled.
-            for (int ytickw = cx; ytickw < cx * 2; ytickw += 2)
-                DL(new Point(lmarker, ytickw), new Point(lmarker + sc5ost2, ytickw), 0.1);
+            for (int ytickw = midY; ytickw < midY * 2; ytickw += 2)
+                DrawScaleLine(new Point(lmarker, ytickw), new Point(lmarker + sc5ost2, ytickw), 0.1);
 
-            for (int ytickwn = cx; ytickwn > sc5ost; ytickwn -= 2)
-                DL(new Point(lmarker, ytickwn), new Point(lmarker + sc5ost2, ytickwn), 0.1);
+            for (int ytickwn = midY; ytickwn > sc5ost; ytickwn -= 2)
+                DrawScaleLine(new Point(lmarker, ytickwn), new Point(lmarker + sc5ost2, ytickwn), 0.1);
 
-            for (int ytickw = cx; ytickw < cx * 2; ytickw += 10)
-                DL(new Point(lmarker, ytickw), new Point(lmarker + sc10ost2, ytickw), 0.3);
+            for (int ytickw = midY; ytickw < midY * 2; ytickw += 10)
+                DrawScaleLine(new Point(lmarker, ytickw), new Point(lmarker + sc10ost2, ytickw), 0.3);
 
-            for (int ytickwn = cx; ytickwn > sc5ost; ytickwn -= 10)
-                DL(new Point(lmarker, ytickwn), new Point(lmarker + sc10ost2, ytickwn), .3);
+            for (int ytickwn = midY; ytickwn > sc5ost; ytickwn -= 10)
+                DrawScaleLine(new Point(lmarker, ytickwn), new Point(lmarker + sc10ost2, ytickwn), .3);
 
-            for (int ytickw = cx; ytickw < cx * 2; ytickw += 50)
-                DL(new Point(lmarker, ytickw), new Point(lmarker + sc50ost, ytickw), 1);
+            for (int ytickw = midY; ytickw < midY * 2; ytickw += 50)
+                DrawScaleLine(new Point(lmarker, ytickw), new Point(lmarker + sc50ost, ytickw), 1);
 
-            for (int ytickwn = cx; ytickwn > sc5ost; ytickwn -= 50)
-                DL(new Point(lmarker, ytickwn), new Point(lmarker + sc50ost, ytickwn), 1);
+            for (int ytickwn = midY; ytickwn > sc5ost; ytickwn -= 50)
+                DrawScaleLine(new Point(lmarker, ytickwn), new Point(lmarker + sc50ost, ytickwn), 1);
 
             // Labels show the pixel offset times zoomscale, so 50 px is labelled 100, which
             // matches the scaling in DrawCircle.
-            for (int yrtickw = cx; yrtickw < cx * 2; yrtickw += 50)
-                OutScaleText(GetST((yrtickw - cx)), stmarker, yrtickw - 7);
+            for (int yrtickw = midY; yrtickw < midY * 2; yrtickw += 50)
+                OutScaleText(ScaleLabel((yrtickw - midY)), stmarker, yrtickw - 7);
 
-            for (int yrtickwn = cx; yrtickwn > sc5ost; yrtickwn -= 50)
-                OutScaleText(GetST((yrtickwn - cx) * -1), stmarker, yrtickwn - 7);
-
-
-            for (int xtickw = cx; xtickw < cx * 2; xtickw += 10)
-                DL(new Point(left, xtickw), new Point(left + stx, xtickw), .1);
-
-            for (int xtickwn = cx; xtickwn > sc5ost; xtickwn -= 10)
-                DL(new Point(left, xtickwn), new Point(left + stx, xtickwn), .1);
+            for (int yrtickwn = midY; yrtickwn > sc5ost; yrtickwn -= 50)
+                OutScaleText(ScaleLabel((yrtickwn - midY) * -1), stmarker, yrtickwn - 7);
 
 
-            for (int ytickw = cy; ytickw < cy * 2; ytickw += 10)
-                DL(new Point(ytickw, sc5ost), new Point(ytickw, sc5ost + cx * 2), 0.1);
+            for (int yline = midY; yline < midY * 2; yline += 10)
+                DrawScaleLine(new Point(left, yline), new Point(left + stx, yline), .1);
 
-            for (int ytickwn = cy; ytickwn > left; ytickwn -= 10)
-                DL(new Point(ytickwn, sc5ost), new Point(ytickwn, sc5ost + cx * 2), .1);
+            for (int ylinen = midY; ylinen > sc5ost; ylinen -= 10)
+                DrawScaleLine(new Point(left, ylinen), new Point(left + stx, ylinen), .1);
+
+
+            for (int xline = midX; xline < midX * 2; xline += 10)
+                DrawScaleLine(new Point(xline, sc5ost), new Point(xline, sc5ost + midY * 2), 0.1);
+
+            for (int xlinen = midX; xlinen > left; xlinen -= 10)
+                DrawScaleLine(new Point(xlinen, sc5ost), new Point(xlinen, sc5ost + midY * 2), .1);
         }
 
-        private string GetST(double value)
+        private string ScaleLabel(double value)
         {
             return (value * zoomscale).ToString();
         }
@@ -1298,11 +1296,11 @@ namespace W3DControl
         /// <summary>
         /// Draws a red canvas line of the given thickness.
         /// </summary>
-        private void DL(Point start, Point end, double tkn)
+        private void DrawScaleLine(Point start, Point end, double tkn)
         {
-            var vEllipse = new Line() { X1 = start.X, Y1 = start.Y, X2 = end.X, Y2 = end.Y, StrokeThickness = tkn };
-            vEllipse.Stroke = new SolidColorBrush(Colors.Red);
-            canvas1.Children.Add(vEllipse);
+            var line = new Line() { X1 = start.X, Y1 = start.Y, X2 = end.X, Y2 = end.Y, StrokeThickness = tkn };
+            line.Stroke = new SolidColorBrush(Colors.Red);
+            canvas1.Children.Add(line);
         }
         private void button9_Click_1(object sender, RoutedEventArgs e)
         {
@@ -1370,7 +1368,7 @@ namespace W3DControl
 
             if (e.LeftButton == MouseButtonState.Pressed && !stMouseUp)
             {
-                Vector3D v3d = MainViewPort.Camera.LookDirection; v3d = new System.Windows.Media.Media3D.Vector3D(v3d.X, v3d.Y, v3d.Z);
+                Vector3D v3d = MainViewPort.Camera.LookDirection;
 
                 double rangle = v3d.Length * 0.0004;
 
@@ -1478,9 +1476,7 @@ namespace W3DControl
             double d = (MainViewPort.Camera as PerspectiveCamera).FieldOfView;
 
             double ratio = height / width;
-            double rad = 0;
-
-            rad = d / ratio;
+            double rad = d / ratio;
 
             if (width < height) rad = d;
 
